@@ -368,7 +368,7 @@ namespace DmsNetCommon.Forms
                 else
                 {
                     dmsItemNameErrorProvider.SetError(selectedItemsTextBox, string.Empty);
-                    selectButton.Enabled = true;
+                    UpdateSelectButton();
                 }
             }
         }

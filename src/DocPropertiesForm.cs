@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using static DmsNetCommon.IconHelper;
+using DmsNetCommon.IconHelper;
 
 namespace DmsNetCommon.Forms
 {

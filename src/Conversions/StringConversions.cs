@@ -1,0 +1,24 @@
+using System.Text;
+
+namespace DmsNetCommon.Conversions
+{
+    public static class StringConversions
+    {
+        /// <summary>
+        /// Writes each character above 127 as RTF's \uN? escape, N being its signed 16-bit value,
+        /// and leaves the others unchanged.
+        /// </summary>
+        public static string GetRtfUnicodeEscapedString(string text)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c > 127)
+                    sb.Append("\\u").Append((short)c).Append('?');
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using DmsNetCommon.Forms;
+using DmsNetCommon.IconHelper;
+using Xunit;
+
+namespace DmsNetCommon.Tests
+{
+    public class DocPropertiesFormTests
+    {
+        [Fact]
+        public void ShowsEachPropertyInOrder()
+        {
+
+            using (var form = new DocPropertiesForm(IconName.DMS) { FileName = "plan.docx", LayoutType = DocPropertiesForm.LayoutTypes.Vertical })
+            {
+                form.Properties.Add(new KeyValuePair<string, string>("Modified by", "ann"));
+                form.Properties.Add(new KeyValuePair<string, string>("Size", "2 KB"));
+                form.Show();
+                string text = ContentPickerFormTests.Get<RichTextBox>(form, "richTextBox1").Text;
+                int at = 0;
+                foreach (string part in new[] { "plan.docx", "Modified by", "ann", "Size", "2 KB" })
+                {
+                    at = text.IndexOf(part, at);
+                    Assert.True(at >= 0, part + " missing or out of order in: " + text);
+                }
+            }
+        }
+
+        [Fact]
+        public void ComesBackAtThePlaceAndSizeItWasClosedAt()
+        {
+            var form = new DocPropertiesForm(IconName.DMS) { LayoutType = DocPropertiesForm.LayoutTypes.Vertical };
+            form.Show();
+            form.Location = new Point(123, 77);
+            form.Size = new Size(510, 430);
+            form.Close();
+
+            using (var again = new DocPropertiesForm(IconName.DMS) { LayoutType = DocPropertiesForm.LayoutTypes.Vertical })
+            {
+                again.Show();
+                Assert.Equal(new Point(123, 77), again.Location);
+                Assert.Equal(new Size(510, 430), again.Size);
+            }
+        }
+    }
+}
