@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -31,16 +32,18 @@ namespace DmsNetCommon.Tests
         [Fact]
         public void ComesBackAtThePlaceAndSizeItWasClosedAt()
         {
+            // A place of its own on each run, so that a place stored by an earlier run can't pass.
+            var place = new Point(100 + DateTime.Now.Second, 77);
             var form = new DocPropertiesForm(IconName.DMS) { LayoutType = DocPropertiesForm.LayoutTypes.Vertical };
             form.Show();
-            form.Location = new Point(123, 77);
+            form.Location = place;
             form.Size = new Size(510, 430);
             form.Close();
 
             using (var again = new DocPropertiesForm(IconName.DMS) { LayoutType = DocPropertiesForm.LayoutTypes.Vertical })
             {
                 again.Show();
-                Assert.Equal(new Point(123, 77), again.Location);
+                Assert.Equal(place, again.Location);
                 Assert.Equal(new Size(510, 430), again.Size);
             }
         }
