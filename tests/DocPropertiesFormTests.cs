@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
 using DmsNetCommon.Forms;
@@ -10,6 +11,11 @@ namespace DmsNetCommon.Tests
 {
     public class DocPropertiesFormTests
     {
+        // Reads the stored settings anew, as the next process would, so that a place that was
+        // never saved can't pass from memory.
+        internal static void ReloadSettings() =>
+            ((ApplicationSettingsBase)typeof(DocPropertiesForm).Assembly.GetType("DmsNetCommon.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
+
         [Fact]
         public void ShowsEachPropertyInOrder()
         {
@@ -39,6 +45,7 @@ namespace DmsNetCommon.Tests
             form.Location = place;
             form.Size = new Size(510, 430);
             form.Close();
+            ReloadSettings();
 
             using (var again = new DocPropertiesForm(IconName.DMS) { LayoutType = DocPropertiesForm.LayoutTypes.Vertical })
             {
