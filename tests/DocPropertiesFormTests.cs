@@ -16,6 +16,16 @@ namespace DmsNetCommon.Tests
         internal static void ReloadSettings() =>
             ((ApplicationSettingsBase)typeof(DocPropertiesForm).Assembly.GetType("DmsNetCommon.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
 
+        internal static void InOrder(string text, params string[] parts)
+        {
+            int at = 0;
+            foreach (string part in parts)
+            {
+                at = text.IndexOf(part, at, StringComparison.Ordinal);
+                Assert.True(at >= 0, part + " missing or out of order in: " + text);
+            }
+        }
+
         [Fact]
         public void ShowsEachPropertyInOrder()
         {
@@ -25,13 +35,7 @@ namespace DmsNetCommon.Tests
                 form.Properties.Add(new KeyValuePair<string, string>("Modified by", "ann"));
                 form.Properties.Add(new KeyValuePair<string, string>("Size", "2 KB"));
                 form.Show();
-                string text = ContentPickerFormTests.Get<RichTextBox>(form, "richTextBox1").Text;
-                int at = 0;
-                foreach (string part in new[] { "plan.docx", "Modified by", "ann", "Size", "2 KB" })
-                {
-                    at = text.IndexOf(part, at);
-                    Assert.True(at >= 0, part + " missing or out of order in: " + text);
-                }
+                InOrder(ContentPickerFormTests.Get<RichTextBox>(form, "richTextBox1").Text, "plan.docx", "Modified by", "ann", "Size", "2 KB");
             }
         }
 

@@ -14,17 +14,6 @@ namespace DmsNetCommon.Tests
         private static string Html(DocumentPropertiesForm form, string layout) =>
             (string)typeof(DocumentPropertiesForm).GetMethod(layout, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
 
-        private static void InOrder(string html, params string[] parts)
-        {
-            int at = 0;
-            foreach (string part in parts)
-            {
-                at = html.IndexOf(part, at, StringComparison.Ordinal);
-                Assert.True(at >= 0, part + " missing or out of order in: " + html);
-            }
-            Assert.DoesNotContain("left out", html);
-        }
-
         [Fact]
         public void BuildsEncodedHtmlInOrderAndComesBackAtThePlaceItWasClosedAt()
         {
@@ -42,9 +31,12 @@ namespace DmsNetCommon.Tests
                 }
             };
             form.Show();
-            InOrder(Html(form, "CreateHorizontalLayout"), "R&amp;D &lt;draft&gt;.docx", "<div class='thcell'>General</div>",
+            string horizontal = Html(form, "CreateHorizontalLayout"), vertical = Html(form, "CreateVerticalLayout");
+            DocPropertiesFormTests.InOrder(horizontal, "R&amp;D &lt;draft&gt;.docx", "<div class='thcell'>General</div>",
                 "<div class='tcell'>Owner</div><div class='tcell'>Tom &amp; Jerry</div>", "Size", "&lt;2 KB", "</div></div><p><span class='desc'>Kept by ann");
-            InOrder(Html(form, "CreateVerticalLayout"), "R&amp;D &lt;draft&gt;.docx", "General", "Owner</span><br/>Tom &amp; Jerry", "Size", "&lt;2 KB", "Kept by ann");
+            DocPropertiesFormTests.InOrder(vertical, "R&amp;D &lt;draft&gt;.docx", "General", "Owner</span><br/>Tom &amp; Jerry", "Size", "&lt;2 KB", "Kept by ann");
+            Assert.DoesNotContain("left out", horizontal);
+            Assert.DoesNotContain("left out", vertical);
             form.Location = place;
             form.Close();
             DocPropertiesFormTests.ReloadSettings();
