@@ -95,11 +95,12 @@ namespace DmsNetCommon.Forms
                     case 1: // modified
                         // The modified column is compared through the DateTime stored in the
                         // subitem Tag, not through its display text, which also holds the user
-                        // name.
-                        DateTime xDate = (DateTime)((ListViewItem)x).SubItems[Column].Tag;
-                        DateTime yDate = (DateTime)((ListViewItem)y).SubItems[Column].Tag;
+                        // name. An item without a modified date holds null there and sorts as
+                        // the earliest, whatever the other date's kind.
+                        DateTime xDate = (DateTime?)((ListViewItem)x).SubItems[Column].Tag ?? DateTime.MinValue;
+                        DateTime yDate = (DateTime?)((ListViewItem)y).SubItems[Column].Tag ?? DateTime.MinValue;
                         // Dates of different kinds are not compared and count as equal.
-                        if (xDate.Kind == yDate.Kind)
+                        if (xDate.Kind == yDate.Kind || xDate == DateTime.MinValue || yDate == DateTime.MinValue)
                         {
                             if ((xIsFolder && yIsFolder) || (!xIsFolder && !yIsFolder))
                             {
@@ -586,7 +587,7 @@ namespace DmsNetCommon.Forms
                     }
                     else
                     {
-                        selectButton.Enabled = !string.IsNullOrEmpty(selectedItemsTextBox.Text);
+                        selectButton.Enabled = IsDMSItemNameValid(selectedItemsTextBox.Text, out _);
                     }
                 }
                 else
@@ -1046,6 +1047,9 @@ namespace DmsNetCommon.Forms
                 // current column widths.
                 pStart.X += contentListView.Columns[i].Width;
             }
+            BGColor.Dispose();
+            foreColor.Dispose();
+            strFormat.Dispose();
         }
 
         private void contentListView_DrawColumnHeader(object sender, DrawListViewColumnHeaderEventArgs e)

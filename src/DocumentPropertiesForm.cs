@@ -3,6 +3,7 @@ using DmsNetCommon.Properties;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
@@ -73,11 +74,11 @@ namespace DmsNetCommon.Forms
             sb.Append(".table {display:table; width:100%;}");
             sb.Append(".tbody {display:table-row-group;}");
             sb.Append(".trow {display:table-row;}");
-            sb.Append(".tcell {border:none; display:table-cell; padding:8px 0px 0px 0px;font-size:" + (fnt.Size + 6).ToString() + "px;}");
-            sb.Append(".thcell {border:none; display:table-cell; padding:32px 0px 0px 0px;font-size:" + (fnt.Size + 8).ToString() + "px;}");
+            sb.Append(".tcell {border:none; display:table-cell; padding:8px 0px 0px 0px;font-size:" + (fnt.Size + 6).ToString(CultureInfo.InvariantCulture) + "px;}");
+            sb.Append(".thcell {border:none; display:table-cell; padding:32px 0px 0px 0px;font-size:" + (fnt.Size + 8).ToString(CultureInfo.InvariantCulture) + "px;}");
             sb.Append("body {padding: 10px; font-family:" + fnt.FontFamily.Name + "}");
-            sb.Append("span.h1 {font-size:" + (fnt.Size + 13).ToString() + "px; padding:24px 0px 0px 0px; display: block;}");
-            sb.Append("span.desc {font-size:" + (fnt.Size + 6).ToString() + "px; padding:0px 0px 12px 0px; display: block;");
+            sb.Append("span.h1 {font-size:" + (fnt.Size + 13).ToString(CultureInfo.InvariantCulture) + "px; padding:24px 0px 0px 0px; display: block;}");
+            sb.Append("span.desc {font-size:" + (fnt.Size + 6).ToString(CultureInfo.InvariantCulture) + "px; padding:0px 0px 12px 0px; display: block;");
             sb.Append("</style></header>");
 
             sb.Append("<body>");
@@ -128,9 +129,9 @@ namespace DmsNetCommon.Forms
 
             sb.Append("<header><style>");
             sb.Append("body {padding: 10px; font-family:" + fnt.FontFamily.Name + "};");
-            sb.Append("span.h1 {font-size:" + (fnt.Size + 13).ToString() + "px; font-weight:bold;}");
-            sb.Append("span.h2 {font-size:" + (fnt.Size + 6).ToString() + "px; font-weight:bold;}");
-            sb.Append("p {font-size:" + (fnt.Size + 8).ToString() + "px;");
+            sb.Append("span.h1 {font-size:" + (fnt.Size + 13).ToString(CultureInfo.InvariantCulture) + "px; font-weight:bold;}");
+            sb.Append("span.h2 {font-size:" + (fnt.Size + 6).ToString(CultureInfo.InvariantCulture) + "px; font-weight:bold;}");
+            sb.Append("p {font-size:" + (fnt.Size + 8).ToString(CultureInfo.InvariantCulture) + "px;");
             sb.Append("</style></header>");
 
             sb.Append("<body>");

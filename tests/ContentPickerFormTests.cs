@@ -12,10 +12,10 @@ namespace DmsNetCommon.Tests
 {
     public class ContentPickerFormTests
     {
-        private static readonly DateTime Day = new DateTime(2024, 3, 1, 10, 30, 0);
+        private static readonly DateTime Day = new DateTime(2024, 3, 1, 10, 30, 0, DateTimeKind.Local);
 
-        private static DMSItem Folder(string id, string name, string parent) =>
-            new DMSItem(id, name, "", parent, false, false, Day, null, "ann", new DMSUser[0]);
+        private static DMSItem Folder(string id, string name, string parent, DateTime? modified = null) =>
+            new DMSItem(id, name, "", parent, false, false, modified, null, "ann", new DMSUser[0]);
 
         private static DMSItem Doc(string id, string name, string parent, long size, params DMSUser[] lockedBy) =>
             new DMSItem(id, name, "", parent, true, false, Day.AddDays(size), size, "bob", lockedBy);
@@ -23,7 +23,7 @@ namespace DmsNetCommon.Tests
         private static readonly Dictionary<string, DMSItem[]> Tree = new Dictionary<string, DMSItem[]>
         {
             ["root"] = new[] { Doc("z", "z.pdf", "root", 5), Folder("beta", "Beta", "root"), Doc("t", "notes.txt", "root", 7),
-                               Doc("a", "a.pdf", "root", 1536, new DMSUser("Carol")), Folder("alpha", "Alpha", "root") },
+                               Doc("a", "a.pdf", "root", 1536, new DMSUser("Carol")), Folder("alpha", "Alpha", "root", Day) },
             ["alpha"] = new[] { Doc("in", "inner.pdf", "alpha", 3) },
             ["beta"] = new DMSItem[0],
         };
@@ -100,6 +100,11 @@ namespace DmsNetCommon.Tests
                 Assert.Equal(new[] { "z.pdf", "a.pdf", "Beta", "Alpha" }, Names(list));
                 columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
                 Assert.Equal(new[] { "z.pdf", "a.pdf" }, Names(list).Skip(2));
+                // Beta has no modified date, and sorts as the earliest, before Alpha's local date.
+                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                Assert.Equal(new[] { "a.pdf", "z.pdf" }, Names(list).Take(2));
+                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                Assert.Equal(new[] { "Beta", "Alpha", "z.pdf", "a.pdf" }, Names(list));
 
                 Select(list, "a.pdf", "z.pdf");
                 Get<Button>(form, "selectButton").PerformClick();
@@ -127,6 +132,11 @@ namespace DmsNetCommon.Tests
                 name.Text = "a/b";
                 Assert.False(save.Enabled);
                 Assert.Equal("The name cannot contain the character '/'.", errors.GetError(name));
+                // Selecting a folder and then nothing keeps the invalid name from being saved.
+                Select(Get<ListView>(form, "contentListView"), "Alpha");
+                Assert.True(save.Enabled);
+                Select(Get<ListView>(form, "contentListView"));
+                Assert.False(save.Enabled);
 
                 name.Text = "minutes";
                 Assert.True(save.Enabled);

@@ -20,5 +20,14 @@ namespace DmsNetCommon.Conversions
             }
             return sb.ToString();
         }
+
+        /// <summary>
+        /// Escapes RTF's backslash and curly braces, so that text inserted into RTF markup shows
+        /// as it is. Null stays null.
+        /// </summary>
+        public static string GetRtfEscapedString(string text)
+        {
+            return text?.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
+        }
     }
 }
