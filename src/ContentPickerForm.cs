@@ -154,7 +154,7 @@ namespace DmsNetCommon.Forms
         public List<DMSItem> SelectedItems;
         private DMSItem SelectedFolder;
 
-        private Func<List<ConnectionItem>> GetConnetionsFunc;
+        private Func<List<ConnectionItem>> GetConnectionsFunc;
         private Func<string, string, Dictionary<string, DMSItem>> GetFolderContentFunc;
 
         ImageList _smallImageList = new ImageList();
@@ -207,7 +207,7 @@ namespace DmsNetCommon.Forms
             NavigateToOriginalDoc = (!string.IsNullOrEmpty(CurrentConnection) && CurrentPath != null && CurrentPath.Length > 0 && !string.IsNullOrEmpty(CurrentDocName));
             NavigateToFolder = (!string.IsNullOrEmpty(CurrentConnection) && CurrentPath != null && CurrentPath.Length > 0);
             OriginalExtension = Path.GetExtension(CurrentDocName);
-            GetConnetionsFunc = getConnectionsFunc;
+            GetConnectionsFunc = getConnectionsFunc;
             GetFolderContentFunc = getAllFolderItemsFunc;
             Connections = new List<ConnectionItem>();
             FolderItems = new Dictionary<string, DMSItem>();
@@ -304,8 +304,7 @@ namespace DmsNetCommon.Forms
                 if (SelectSaveLocation)
                 {
                     SelectedItems.Clear();
-                    string selectedText = selectedItemsTextBox.Text;
-                    selectedText = selectedText.Trim();
+                    string selectedText = selectedItemsTextBox.Text.Trim();
                     string selectedExtension = Path.GetExtension(selectedText);
 
                     // The original extension is forced on the name. For example, "report" becomes
@@ -342,8 +341,7 @@ namespace DmsNetCommon.Forms
                         // current folder.
                         if (string.IsNullOrEmpty(replaceId))
                         {
-                            DMSUser[] newItemUsers = new DMSUser[0];
-                            SelectedItems.Add(new DMSItem(replaceId, selectedText, string.Empty, CurrentPath.FolderId, true, false, null, null, string.Empty, newItemUsers));
+                            SelectedItems.Add(new DMSItem(replaceId, selectedText, string.Empty, CurrentPath.FolderId, true, false, null, null, string.Empty, new DMSUser[0]));
                         }
                         else
                             SelectedItems.Add(FolderItems[replaceId]);
@@ -642,7 +640,7 @@ namespace DmsNetCommon.Forms
             // load.
             ItemsAreLoading = true;
             Connections.Clear();
-            Connections = GetConnetionsFunc();
+            Connections = GetConnectionsFunc();
 
             connectionsCombo.Items.Clear();
             connectionsCombo.DisplayMember = "Name";
@@ -903,7 +901,7 @@ namespace DmsNetCommon.Forms
                 var comparer = (contentListView.ListViewItemSorter as ListViewItemComparer);
                 IntPtr hHeader = SendMessage(contentListView.Handle, LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
                 var sortColumn = new IntPtr(newSortColumn);
-                var unsortedtColumn = new IntPtr(previouslySortedColumn);
+                var unsortedColumn = new IntPtr(previouslySortedColumn);
 
                 // The arrow is cleared from the previously sorted column only when the sort moved
                 // to another column.
@@ -913,15 +911,15 @@ namespace DmsNetCommon.Forms
                     // With only the format flag in the mask, just fmt is read and written, and the
                     // header's text and image stay untouched.
                     colHeaderItem.mask = HDI_FORMAT;
-                    SendMessageITEM(hHeader, (int)HDM_GETITEM, unsortedtColumn, ref colHeaderItem);
+                    SendMessageITEM(hHeader, HDM_GETITEM, unsortedColumn, ref colHeaderItem);
                     colHeaderItem.fmt &= ~(HDF_SORTUP | HDF_SORTDOWN);
-                    SendMessageITEM(hHeader, (int)HDM_SETITEM, unsortedtColumn, ref colHeaderItem);
+                    SendMessageITEM(hHeader, HDM_SETITEM, unsortedColumn, ref colHeaderItem);
                 }
 
                 HDITEM colHeaderItemSort = new HDITEM() { mask = HDI_FORMAT };
                 // The current format is read first so that alignment and other format bits survive
                 // setting the arrow.
-                SendMessageITEM(hHeader, (int)HDM_GETITEM, sortColumn, ref colHeaderItemSort);
+                SendMessageITEM(hHeader, HDM_GETITEM, sortColumn, ref colHeaderItemSort);
                 if (comparer.Sorting == SortOrder.Ascending)
                 {
                     colHeaderItemSort.fmt &= ~HDF_SORTDOWN;
@@ -932,7 +930,7 @@ namespace DmsNetCommon.Forms
                     colHeaderItemSort.fmt &= ~HDF_SORTUP;
                     colHeaderItemSort.fmt |= HDF_SORTDOWN;
                 }
-                SendMessageITEM(hHeader, (int)HDM_SETITEM, sortColumn, ref colHeaderItemSort);
+                SendMessageITEM(hHeader, HDM_SETITEM, sortColumn, ref colHeaderItemSort);
             }
         }
         #region Item info
