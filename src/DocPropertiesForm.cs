@@ -96,10 +96,10 @@ namespace DmsNetCommon.Forms
                 if (LayoutType == LayoutTypes.Horizontal)
                 {
                     // \cellx values are right cell edges in twips. Width is divided by 3 in integer
-                    // arithmetic first: 600 px gives 200, so w1 = 3000 and w2 = 9000; 601 px gives the
-                    // same.
-                    int w1 = (int)(15.0 * (richTextBox1.Width / 3));
-                    int w2 = (int)(45.0 * (richTextBox1.Width / 3));
+                    // arithmetic first: 600 px gives 200, so keyCellRight = 3000 and tableRight =
+                    // 9000; 601 px gives the same.
+                    int keyCellRight = (int)(15.0 * (richTextBox1.Width / 3));
+                    int tableRight = (int)(45.0 * (richTextBox1.Width / 3));
 
                     StringBuilder sb = new StringBuilder();
 
@@ -107,60 +107,61 @@ namespace DmsNetCommon.Forms
 
                     string fontName = SystemFonts.DialogFont.FontFamily.Name;
 
-                    // RTF \fs is in half-points. A 9 pt dialog font gives fs0 = 18, s1 = "27" for the
-                    // file name and s2 = "22" for the other rows.
-                    uint fs0 = (uint)(2.0 * SystemFonts.DialogFont.SizeInPoints);
-                    string s1 = (1.5 * fs0).ToString();
-                    string s2 = (fs0 + 4).ToString();
+                    // RTF \fs is in half-points. A 9 pt dialog font gives baseFontSize = 18,
+                    // fileNameFontSize = "27" for the file name and rowFontSize = "22" for the other
+                    // rows.
+                    uint baseFontSize = (uint)(2.0 * SystemFonts.DialogFont.SizeInPoints);
+                    string fileNameFontSize = (1.5 * baseFontSize).ToString();
+                    string rowFontSize = (baseFontSize + 4).ToString();
 
                     string fonts = $"{{\\fonttbl{{\\f0\\fnil\\fcharset1 {fontName};}} }}";
                     sb.Append(fonts);
 
-                    string colorWhite = $"\\red{255}\\green{255}\\blue{255}";
-                    string colorGrayText = $"\\red{SystemColors.GrayText.R.ToString()}\\green{SystemColors.GrayText.G.ToString()}\\blue{SystemColors.GrayText.B.ToString()}";
+                    string colorWhite = "\\red255\\green255\\blue255";
+                    string colorGrayText = $"\\red{SystemColors.GrayText.R}\\green{SystemColors.GrayText.G}\\blue{SystemColors.GrayText.B}";
                     // The leading ";" leaves index 0 as the automatic colour, so \brdrcf1 (borders) is
                     // white and \cf2 (keys) is the system gray text colour.
                     string colors = "{\\colortbl ;" + colorWhite + ";" + colorGrayText + ";}";
                     sb.Append(colors);
 
-                    string w, c;
+                    string cellDefinition, cellContent;
                     if (!String.IsNullOrWhiteSpace(FileName))
                     {
                         sb.Append("\\trowd\\trgaph150\\trrh900 \\trbrdrl\\brdrs\\brdrw10\\brdrcf1 \\trbrdrt\\brdrs\\brdrw10\\brdrcf1 \\trbrdrr\\brdrs\\brdrw15\\brdrcf1 \\trbrdrb\\brdrs\\brdrw10\\brdrcf1");
-                        w = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{w2}";
-                        sb.Append(w);
-                        c = $"\\intbl \\f0\\fs{s1} {StringConversions.GetRtfEscapedString(FileName)} \\cell \\row";
-                        sb.Append(c);
+                        cellDefinition = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{tableRight}";
+                        sb.Append(cellDefinition);
+                        cellContent = $"\\intbl \\f0\\fs{fileNameFontSize} {StringConversions.GetRtfEscapedString(FileName)} \\cell \\row";
+                        sb.Append(cellContent);
                     }
 
                     if (!String.IsNullOrWhiteSpace(Description)) 
                     {
                         sb.Append("\\trowd\\trgaph150\\trrh450 \\trbrdrl\\brdrs\\brdrw10\\brdrcf1 \\trbrdrt\\brdrs\\brdrw10\\brdrcf1 \\trbrdrr\\brdrs\\brdrw15\\brdrcf1 \\trbrdrb\\brdrs\\brdrw10\\brdrcf1");
-                        w = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{w2}";
-                        sb.Append(w);
-                        c = $"\\intbl \\f0\\fs{s2} {StringConversions.GetRtfEscapedString(Description)}\\n \\cell \\row";
-                        sb.Append(c);
+                        cellDefinition = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{tableRight}";
+                        sb.Append(cellDefinition);
+                        cellContent = $"\\intbl \\f0\\fs{rowFontSize} {StringConversions.GetRtfEscapedString(Description)}\\n \\cell \\row";
+                        sb.Append(cellContent);
                     }
 
                     sb.Append("\\trowd\\trgaph150\\trrh450 \\trbrdrl\\brdrs\\brdrw10\\brdrcf1 \\trbrdrt\\brdrs\\brdrw10\\brdrcf1 \\trbrdrr\\brdrs\\brdrw15\\brdrcf1 \\trbrdrb\\brdrs\\brdrw10\\brdrcf1");
-                    w = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{w2}";
-                    sb.Append(w);
+                    cellDefinition = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1 \\clvertalc \\cellx{tableRight}";
+                    sb.Append(cellDefinition);
                     // Empty single-cell row used as a spacer between the heading rows and the property
                     // rows.
-                    c = $"\\intbl \\f0\\fs{s2} \\cell \\row";
-                    sb.Append(c);
+                    cellContent = $"\\intbl \\f0\\fs{rowFontSize} \\cell \\row";
+                    sb.Append(cellContent);
 
                     foreach (KeyValuePair<string, string> pair in Properties)
                     {
                         sb.Append("\\trowd\\trgaph150\\trrh450 \\trbrdrl\\brdrs\\brdrw10\\brdrcf1 \\trbrdrt\\brdrs\\brdrw10\\brdrcf1 \\trbrdrr\\brdrs\\brdrw15\\brdrcf1 \\trbrdrb\\brdrs\\brdrw10\\brdrcf1");
-                        w = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1\\cellx{w1}";
-                        sb.Append(w);
-                        string wValue = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1\\cellx{w2}";
-                        sb.Append(wValue);
-                        // Two cells per property: the key in gray up to w1, the value in the default
-                        // colour from w1 to w2.
-                        c = $"\\intbl \\f0\\fs{s2}\\cf2 {StringConversions.GetRtfEscapedString(pair.Key)} \\cell \\f0\\fs{s2}\\cf0 {StringConversions.GetRtfEscapedString(pair.Value)} \\cell \\row";
-                        sb.Append(c);
+                        cellDefinition = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1\\cellx{keyCellRight}";
+                        sb.Append(cellDefinition);
+                        string valueCellDefinition = $"\\clbrdrl\\brdrw10\\brdrs\\brdrcf1\\clbrdrt\\brdrw15\\brdrs\\brdrcf1\\clbrdrr\\brdrw15\\brdrs\\brdrcf1\\clbrdrb\\brdrw15\\brdrs\\brdrcf1\\cellx{tableRight}";
+                        sb.Append(valueCellDefinition);
+                        // Two cells per property: the key in gray up to keyCellRight, the value in the
+                        // default colour from keyCellRight to tableRight.
+                        cellContent = $"\\intbl \\f0\\fs{rowFontSize}\\cf2 {StringConversions.GetRtfEscapedString(pair.Key)} \\cell \\f0\\fs{rowFontSize}\\cf0 {StringConversions.GetRtfEscapedString(pair.Value)} \\cell \\row";
+                        sb.Append(cellContent);
                     }
 
                     sb.Append("\\pard");
@@ -173,41 +174,41 @@ namespace DmsNetCommon.Forms
                 }
                 else if (LayoutType == LayoutTypes.Vertical)
                 {
-                    Font font5 = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 4);
-                    Font font3 = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 2);
-                    Font font2 = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 2);
+                    Font fileNameFont = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 4);
+                    Font textFont = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 2);
+                    Font keyFont = new Font(SystemFonts.DialogFont.Name, SystemFonts.DialogFont.SizeInPoints + 2);
 
                     if (!String.IsNullOrWhiteSpace(FileName))
                     {
                         // Font and colour are set before each SelectedText because they apply only to
                         // the text inserted next.
                         richTextBox1.AppendText("\n\n");
-                        richTextBox1.SelectionFont = font5;
+                        richTextBox1.SelectionFont = fileNameFont;
                         richTextBox1.SelectedText = FileName;
                         richTextBox1.AppendText("\n\n");
                     }
 
                     if (!String.IsNullOrWhiteSpace(Description))
                     {
-                        richTextBox1.SelectionFont = font3;
+                        richTextBox1.SelectionFont = textFont;
                         richTextBox1.SelectedText = Description;
                         richTextBox1.AppendText("\n\n");
                     }
 
                     foreach (KeyValuePair<string, string> pair in Properties)
                     {
-                        string s1 = pair.Key + "\n";
-                        string s2 = pair.Value + "\n";
+                        string keyLine = pair.Key + "\n";
+                        string valueLine = pair.Value + "\n";
 
-                        richTextBox1.SelectionFont = font2;
+                        richTextBox1.SelectionFont = keyFont;
                         // Keys are gray; values reset to the control's ForeColor so the gray does not
                         // carry over.
                         richTextBox1.SelectionColor = SystemColors.GrayText;
-                        richTextBox1.SelectedText = s1;
+                        richTextBox1.SelectedText = keyLine;
 
-                        richTextBox1.SelectionFont = font3;
+                        richTextBox1.SelectionFont = textFont;
                         richTextBox1.SelectionColor = richTextBox1.ForeColor;
-                        richTextBox1.SelectedText = s2;
+                        richTextBox1.SelectedText = valueLine;
                         richTextBox1.AppendText("\n");
                     }
                 }
